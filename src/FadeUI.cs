@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine.UI;
 
 public class FadeUI : MonoBehaviour{
-	Image myImage;
+	protected Image myImage;
 
 	// Use this for initialization
 	void Start () {
@@ -11,7 +11,7 @@ public class FadeUI : MonoBehaviour{
 
 	}
 
-	IEnumerator FadeTo(float aValue, float aTime)
+	protected IEnumerator FadeTo(float aValue, float aTime)
 	{
 			float alpha = myImage.color.a;
 
