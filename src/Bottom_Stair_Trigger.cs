@@ -25,6 +25,7 @@ public class Bottom_Stair_Trigger : MonoBehaviour {
             GameManager.score++;
             scoreLBL.color = touchedColor;
             GameManager.instance.addOnePointToScore();
+            GameManager.instance.updateUI();
             this.enabled = false;
         }
     }

@@ -48,6 +48,8 @@ public class Stair : MonoBehaviour
         efficiencyTimer += Time.deltaTime;
         if (efficiencyTimer > 0.2f)
         {
+            updateGame();
+            efficiencyTimer = 0;
         }		
 
 		if (Input.GetKeyDown(KeyCode.O)) {

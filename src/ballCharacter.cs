@@ -121,6 +121,8 @@ public class ballCharacter : MonoBehaviour {
 		timeSinceLastClick = 0;
 		justDied = true;
 		isDying = false;
+		isDead = false;
+		myMesh.SetActive (true);
 	}
 
 	public void continueDie()

@@ -91,15 +91,17 @@ public class GameManager : MonoBehaviour {
     void OnEnable()
     {
         AdinCubeInterstitialEventManager.OnAdHidden += AdinCubeInterstitialEventManager_OnAdHidden;
+        AdinCubeRewardedEventManager.OnAdCompleted += rewardVideoAd;
     }
 
     /// <summary>
-    /// This unsubscribes the handler added in OnEnable, so a disabled or reloaded manager no longer
+    /// This unsubscribes the handlers added in OnEnable, so a disabled or reloaded manager no longer
     /// receives ad events.
     /// </summary>
     void OnDisable()
     {
         AdinCubeInterstitialEventManager.OnAdHidden -= AdinCubeInterstitialEventManager_OnAdHidden;
+        AdinCubeRewardedEventManager.OnAdCompleted -= rewardVideoAd;
     }
 
     void AdinCubeInterstitialEventManager_OnAdHidden()
@@ -140,6 +142,7 @@ public class GameManager : MonoBehaviour {
         continueUI.SetActive(false);
         lostUI.SetActive(false);
         Time.timeScale = 2.5f;
+        AudioListener.pause = false;
         gameStarted = false;
 
         Invoke("continueTheRewardedVideo", 1f);
