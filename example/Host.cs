@@ -167,7 +167,7 @@ public static class Host
 
 	static void menu()
 	{
-		fader(1);
+		fader(0);
 		var canvas = make("Canvas").transform;
 		var menu = add<TapToPlay>("Menu");
 		menu.playSound = menu.gameObject.AddComponent<AudioSource>();

@@ -43,6 +43,7 @@ public class introAndLoadALevel : MonoBehaviour {
 	}
 
 	void startFading(){
+		Fader.Instance.FadeIn(1);
 	}
 
 	void loadALevel() {
