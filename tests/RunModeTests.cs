@@ -16,10 +16,7 @@ public class RunModeTests
 		Play.run("wait 1.2", "tap");
 	}
 
-	static string lose()
-	{
-		return Play.run("hit", "wait 0.5");
-	}
+	static string lose() => Play.run("hit", "wait 0.5");
 
 	[Fact]
 	public void aTapAfterTheFirstSecondStartsTheRun()

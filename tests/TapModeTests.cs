@@ -11,10 +11,7 @@ public class TapModeTests
 
 	static string score() => Play.run("enter", "tap", "exit");
 
-	static string lose()
-	{
-		return Play.run("enter", "exit", "wait 1.1");
-	}
+	static string lose() => Play.run("enter", "exit", "wait 1.1");
 
 	[Fact]
 	public void thePendulumSwingsBetween345And374Degrees()
