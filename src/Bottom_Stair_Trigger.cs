@@ -19,7 +19,7 @@ public class Bottom_Stair_Trigger : MonoBehaviour {
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
-        if (other.tag.Equals("Player"))
+        if (this.enabled && other.tag.Equals("Player"))
         {
             Stair.instance.addStairCase();
             GameManager.score++;

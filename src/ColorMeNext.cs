@@ -42,7 +42,7 @@ public class ColorMeNext : MonoBehaviour {
 		if (isHitFX && collision.gameObject.tag.Equals("Player")) {
 			alreadyCollided = true;
 
-			ballCharacter.instance.ballHitPS.gameObject.GetComponent<ParticleSystemRenderer> ().material.color = myColGen.palette.colors [colorIndex];
+			ballCharacter.instance.ballHitPS.gameObject.GetComponent<ParticleSystemRenderer> ().material.color = meshToColor.materials [0].color;
 
 			ballCharacter.instance.hitGround();
 		}

@@ -10,7 +10,7 @@ public class FoldChildren : MonoBehaviour {
 		initialRot = transform.localRotation.eulerAngles;
 		// From() slides the object in from 10 units left to where it stands. The next object is
 		// enabled once it lands.
-		transform.DOLocalMoveX (transform.position.x - 10, .6f).From ().OnComplete(loadNext);
+		transform.DOLocalMoveX (transform.localPosition.x - 10, .6f).From ().OnComplete(loadNext);
 		Application.targetFrameRate = 120;
 	}
 	

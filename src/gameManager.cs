@@ -116,11 +116,11 @@ public class GameManager : MonoBehaviour {
 	public void pressedYesContinue()
 	{
 		isGameManager = true;
-        Time.timeScale = 0;
-        AudioListener.pause = true;
 
         if (AdinCube.Rewarded.IsReady())
         {
+            Time.timeScale = 0;
+            AudioListener.pause = true;
             AdinCube.Rewarded.Show();
         }
         else

@@ -85,8 +85,10 @@ public class RunModeTests
 		var touched = first.transform.Find("Bottom").GetComponent<Bottom_Stair_Trigger>().touchedColor;
 		Assert.Equal(touched, first.transform.Find("Label").GetComponent<TextMesh>().color);
 		var palette = find("GameManager").GetComponent<PaletteGenerator>().palette.colors.ToList();
-		// The tint is the shared index's colour: that of the newest stair when the ball landed.
-		Assert.Equal(stairs[11].GetComponent<MeshRenderer>().material.color, find("HitParticle").GetComponent<ParticleSystemRenderer>().material.color);
+		Assert.Equal(first.GetComponent<MeshRenderer>().material.color, find("HitParticle").GetComponent<ParticleSystemRenderer>().material.color);
+		first.transform.Find("Bottom").gameObject.SendMessage("OnTriggerEnter", find("Ball").GetComponent<Collider>());
+		Assert.Equal(1, GameManager.score);
+		Assert.Equal(13, stairs.Length);
 		var order = stairs.Take(6).Select(s => palette.IndexOf(s.GetComponent<MeshRenderer>().material.color)).ToList();
 		Assert.All(order.Zip(order.Skip(1)), p => Assert.Equal((p.First + 1) % palette.Count, p.Second));
 	}
@@ -160,10 +162,14 @@ public class RunModeTests
 	[Fact]
 	public void continueAfterTheRewardedVideoRevivesTheBallAtTheNewestStair()
 	{
+		Play.start("menu");
+		AdinCube.Rewarded.Show(); // uses up a video the loader fetched, with no game listening
 		startRunning();
 		Play.run("land");
 		lose();
-		if (!AdinCube.Rewarded.IsReady()) AdinCube.Rewarded.Fetch();
+		Assert.Contains("rewarded video fetched", Play.run("press Continue"));
+		Assert.Equal(2.5f, Time.timeScale);
+		Assert.False(AudioListener.pause);
 		Assert.Contains("rewarded video watched", Play.run("press Continue"));
 		var newest = Stair.instance.lastStairContainer;
 		Assert.False(find("LostScreen").activeSelf);
