@@ -82,11 +82,12 @@ public class RunModeTests
 		Assert.Equal(1, GameManager.score);
 		Assert.Equal("1", find("Score").GetComponent<Text>().text);
 		var first = stairs[0];
-		var touched = first.transform.Find("Bottom").GetComponent<Bottom_Stair_Trigger>().touchedColor;
+		var bottom = first.transform.Find("Bottom");
+		var touched = bottom.GetComponent<Bottom_Stair_Trigger>().touchedColor;
 		Assert.Equal(touched, first.transform.Find("Label").GetComponent<TextMesh>().color);
 		var palette = find("GameManager").GetComponent<PaletteGenerator>().palette.colors.ToList();
 		Assert.Equal(first.GetComponent<MeshRenderer>().material.color, find("HitParticle").GetComponent<ParticleSystemRenderer>().material.color);
-		first.transform.Find("Bottom").gameObject.SendMessage("OnTriggerEnter", find("Ball").GetComponent<Collider>());
+		bottom.gameObject.SendMessage("OnTriggerEnter", find("Ball").GetComponent<Collider>());
 		Assert.Equal(1, GameManager.score);
 		Assert.Equal(13, stairs.Length);
 		var order = stairs.Take(6).Select(s => palette.IndexOf(s.GetComponent<MeshRenderer>().material.color)).ToList();
