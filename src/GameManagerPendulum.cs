@@ -61,7 +61,7 @@ public class GameManagerPendulum : MonoBehaviour {
 		if (!gameOver) {
 
 
-			totalTimeSpentPlaying += Time.deltaTime * 1;
+			totalTimeSpentPlaying += Time.deltaTime;
 
 
 			// Maps time to 0..1, starting at 0 because of the -π/2 shift. With swingSpeed 2, f
@@ -77,7 +77,7 @@ public class GameManagerPendulum : MonoBehaviour {
 			// sided alternates between the two ends so each end changes speed once per pass.
 			// RoundToInt is needed because the float angle rarely lands exactly on a whole degree.
 			if (!sided) {
-				if (Mathf.RoundToInt (mainPendulum.transform.eulerAngles.z) == 345) {
+				if (Mathf.RoundToInt (mainPendulum.eulerAngles.z) == 345) {
 					Debug.Log ("Was Zero");
 					sided = true;
 					// Speed changes only start after the first successful tap. From 10 points the
@@ -94,7 +94,7 @@ public class GameManagerPendulum : MonoBehaviour {
 				}
 			}
 			if (sided) {
-				if (Mathf.RoundToInt (mainPendulum.transform.eulerAngles.z) == 14) {
+				if (Mathf.RoundToInt (mainPendulum.eulerAngles.z) == 14) {
 					sided = false;
 					Debug.Log ("Was Zero");
 					// At the 14-degree end, speed only changes from 20 points.

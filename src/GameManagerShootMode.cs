@@ -57,7 +57,7 @@ public class GameManagerShootMode : MonoBehaviour {
 	}
 
 	public void spawnEnemy(Vector3 pos, EnemyShootMode.PlayerSide _side) {
-		GameObject g = Instantiate(objToSpawn, pos, Quaternion.identity) as GameObject;
+		GameObject g = Instantiate(objToSpawn, pos, Quaternion.identity);
 		// The side is set after Instantiate, so Awake and OnEnable on the enemy still see the
 		// default L.
 		g.GetComponent<EnemyShootMode>().side = _side;

@@ -56,7 +56,7 @@ public class Indicator : MonoBehaviour {
 	public void disableAllImageItems()
 	{
 		for (int i=0; i<playerMesh.Length;i++) {
-			playerMesh[i].gameObject.SetActive(false);
+			playerMesh[i].SetActive(false);
 		}
 	}
 

@@ -59,7 +59,7 @@ public class Stair : MonoBehaviour
 
     void updateGame()
     {
-        if (theBall.transform.position.y < worldHeightNode.transform.position.y)
+        if (theBall.transform.position.y < worldHeightNode.position.y)
         {
             generateVisibleStairs();
         }
@@ -104,7 +104,7 @@ public class Stair : MonoBehaviour
 
         Quaternion rot = Quaternion.Euler(0, stairRotation, 0);
         //spawn the stuff here, recieve makeObj and pass it in stairContainer
-		GameObject makeObj = (GameObject)Instantiate(stairTemplate[Random.Range(0, stairTemplate.Length)], stairBottom.position, rot);
+		GameObject makeObj = Instantiate(stairTemplate[Random.Range(0, stairTemplate.Length)], stairBottom.position, rot);
 
 		// New directions are rolled only after a forward stair. A left or right stair is always
 		// followed by forward, so turns never chain.
@@ -177,9 +177,8 @@ public class Stair : MonoBehaviour
 		}
 		
         //show stair number
-        int num = GameManager.score + 1;
         // The label shows the score at spawn time plus one, so with a score of 7 it reads 8.
-        makeObj.GetComponent<Stair_Container>().scoreLBL.text = num.ToString();
+        makeObj.GetComponent<Stair_Container>().scoreLBL.text = (GameManager.score + 1).ToString();
 
 		lastStairContainer = makeObj.GetComponent<Stair_Container> ();
 

@@ -69,7 +69,7 @@ public class ballCharacter : MonoBehaviour {
 	public void disableAllImageItems()
 	{
 		for (int i = 0; i < myItems.Length; i++) {
-			myItems[i].gameObject.SetActive(false);
+			myItems[i].SetActive(false);
 		}
 	}
 
