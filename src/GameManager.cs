@@ -20,7 +20,7 @@ public class GameManager : MonoBehaviour {
 
     public GameObject continueUI;
 
-    public static bool isGameManager;
+    public static bool pressedContinue;
 	bool pendingGameOver;
 
 	public static int adsCounter;
@@ -38,7 +38,7 @@ public class GameManager : MonoBehaviour {
         bestLBL.text = "BEST: " + PlayerPrefs.GetInt("highscore");
 		
         Fader.Instance.FadeOut(1f);
-		isGameManager = false;
+		pressedContinue = false;
 		AudioListener.pause = false;
 
 
@@ -115,7 +115,7 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	public void pressedYesContinue()
 	{
-		isGameManager = true;
+		pressedContinue = true;
 
         if (AdinCube.Rewarded.IsReady())
         {

@@ -8,14 +8,14 @@ public class GameManagerPendulum : MonoBehaviour {
 	public Transform backPendulum;
 	public Text score;
 	float speed;
-	int mpgS;
+	int currentScore;
 
 	float startAngle = 345;
 	float endAngle =374;
-	float f;
+	float swingProgress;
 	float f2;
-	float fTimer;
-	Vector3 v3T;
+	float swingTimer;
+	Vector3 pendulumAngles;
 	bool otherSwing;
 	float swingSpeed;
 	public AudioClip ReachedEnd;
@@ -64,26 +64,27 @@ public class GameManagerPendulum : MonoBehaviour {
 			totalTimeSpentPlaying += Time.deltaTime;
 
 
-			// Maps time to 0..1, starting at 0 because of the -π/2 shift. With swingSpeed 2, f
-			// goes from 0 at fTimer 0 to 1 at fTimer π/2 (about 1.57 s of scaled time).
-			f = ((Mathf.Sin(fTimer * swingSpeed-(Mathf.PI/2f))+1)/2f);
+			// Maps time to 0..1, starting at 0 because of the -π/2 shift. With swingSpeed 2,
+			// swingProgress goes from 0 at swingTimer 0 to 1 at swingTimer π/2 (about 1.57 s of
+			// scaled time).
+			swingProgress = ((Mathf.Sin(swingTimer * swingSpeed-(Mathf.PI/2f))+1)/2f);
 
 
 			// Lerp runs from 345 to 374 degrees. eulerAngles reads 374 back as 14, so the end
-			// checks below compare against 345 and 14.
-			v3T.Set (0, 0, Mathf.Lerp(startAngle,endAngle,f));
-			mainPendulum.rotation = Quaternion.Euler(v3T);
-			fTimer += Time.deltaTime;
+			// checks below compare against startAngle (345) and 14.
+			pendulumAngles.Set (0, 0, Mathf.Lerp(startAngle,endAngle,swingProgress));
+			mainPendulum.rotation = Quaternion.Euler(pendulumAngles);
+			swingTimer += Time.deltaTime;
 			// sided alternates between the two ends so each end changes speed once per pass.
 			// RoundToInt is needed because the float angle rarely lands exactly on a whole degree.
 			if (!sided) {
-				if (Mathf.RoundToInt (mainPendulum.eulerAngles.z) == 345) {
+				if (Mathf.RoundToInt (mainPendulum.eulerAngles.z) == startAngle) {
 					Debug.Log ("Was Zero");
 					sided = true;
 					// Speed changes only start after the first successful tap. From 10 points the
 					// random timeScale range widens from +0.3 to +0.9.
 					if (firstTimeTap) {
-						if (mpgS >= 10) {
+						if (currentScore >= 10) {
                             Time.timeScale = Random.Range(initialTimeScale, initialTimeScale + .9f);
                         }
 						else
@@ -98,7 +99,7 @@ public class GameManagerPendulum : MonoBehaviour {
 					sided = false;
 					Debug.Log ("Was Zero");
 					// At the 14-degree end, speed only changes from 20 points.
-					if (firstTimeTap && mpgS >= 20) {
+					if (firstTimeTap && currentScore >= 20) {
                         Time.timeScale = Random.Range(initialTimeScale, initialTimeScale+.9f);
                     }
 
@@ -126,15 +127,15 @@ public class GameManagerPendulum : MonoBehaviour {
 
 		gameOver = true;
 		// The high score is only written when this run beats it strictly.
-		if (PlayerPrefs.GetInt ("ppHS") < mpgS)
+		if (PlayerPrefs.GetInt ("ppHS") < currentScore)
 		{
-			PlayerPrefs.SetInt ("ppHS", mpgS);
+			PlayerPrefs.SetInt ("ppHS", currentScore);
 			highScoreLBL.text = PlayerPrefs.GetInt("ppHS").ToString();
 		}
 
 
 		PlayerPrefs.SetInt("numGamesPlayed", PlayerPrefs.GetInt("numGamesPlayed") +1);
-		PlayerPrefs.SetInt("scoreAccumulated", PlayerPrefs.GetInt("scoreAccumulated") +mpgS);
+		PlayerPrefs.SetInt("scoreAccumulated", PlayerPrefs.GetInt("scoreAccumulated") +currentScore);
 
 
 		// This reports the stored best score, not this run's score.
@@ -159,7 +160,7 @@ PlayerPrefs.Save();
 		highScoreLBL.text = PlayerPrefs.GetInt("ppHS").ToString();
 		gameOver = false;
 		score.text = "0";
-		mpgS = 0;
+		currentScore = 0;
 		// Clearing firstTimeTap keeps timeScale at its initial value until the next first tap.
 		firstTimeTap = false;
 		Time.timeScale = initialTimeScale;
@@ -182,7 +183,7 @@ PlayerPrefs.Save();
 	public void showLostUI()
 	{
 		lost_topScore.text = PlayerPrefs.GetInt ("ppHS").ToString ();
-		lost_currentScore.text = mpgS.ToString ();
+		lost_currentScore.text = currentScore.ToString ();
 
 		lostUI.SetActive (true);
 	}
@@ -271,29 +272,29 @@ PlayerPrefs.Save();
 
     public void swingComplete() {
 
-		mpgS++;
+		currentScore++;
 
-		score.text = mpgS.ToString();
+		score.text = currentScore.ToString();
 
 		addOneCoinToScore();
 
 
-		if (mpgS == 1) {
+		if (currentScore == 1) {
 		}
 
-		if (mpgS > 3 && mpgS < 10) {
+		if (currentScore > 3 && currentScore < 10) {
 		}
 
-		if (mpgS == 5) {
+		if (currentScore == 5) {
 			otherSwing = true;
 		}
 
-		if (mpgS > 10 && mpgS < 20) {
+		if (currentScore > 10 && currentScore < 20) {
 		}
-		if (mpgS > 20 && mpgS < 40) {
+		if (currentScore > 20 && currentScore < 40) {
 		}
 
-		if (mpgS > 40 && mpgS < 60) {
+		if (currentScore > 40 && currentScore < 60) {
 		}
 
 

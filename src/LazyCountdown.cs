@@ -6,7 +6,7 @@ public class LazyCountdown : MonoBehaviour {
 	private float countdownNumber = 3.9f;
 	private float initialCountDownNumber;
 	private Text myText;
-	bool wasResetted;
+	bool countdownEnded;
 
 	// Use this for initialization
 	void Start () {
@@ -16,10 +16,10 @@ public class LazyCountdown : MonoBehaviour {
 	void OnEnable()
 	{
 		countdownNumber = 3.9f;
-		if (wasResetted)
+		if (countdownEnded)
 		{
 			countdownNumber = 3.9f;
-			wasResetted = false;
+			countdownEnded = false;
 		}
 		
 	}
@@ -27,7 +27,7 @@ public class LazyCountdown : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		if (!wasResetted && isActiveAndEnabled) {
+		if (!countdownEnded && isActiveAndEnabled) {
 			// The count drops ten units per scaled second. From 3.9 it shows 4, 3, 2, 1, 0 and
 			// ends after 0.39 scaled seconds.
 			countdownNumber -= Time.deltaTime * 10;
@@ -36,7 +36,7 @@ public class LazyCountdown : MonoBehaviour {
 
 			if (countdownNumber <= 0) {
 				// This blocks repeat calls to continueLost until OnEnable rearms the countdown.
-				wasResetted = true;
+				countdownEnded = true;
 				GameManager.instance.continueLost ();
 			}
 		}

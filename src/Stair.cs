@@ -12,7 +12,7 @@ public class Stair : MonoBehaviour
     /// </summary>
     public GameObject[] stairTemplate;
     float stairRotation;
-    Queue<GameObject> stairContainer;
+    Queue<GameObject> spawnedStairs;
     float numStairs;
     float efficiencyTimer; //to reduce the update cycle count
     GameObject theBall;
@@ -37,7 +37,7 @@ public class Stair : MonoBehaviour
 		instance = this;
 		lastStairDirection = stairDirection.forward;
 
-        stairContainer = new Queue<GameObject>();
+        spawnedStairs = new Queue<GameObject>();
 
         theBall = GameObject.FindGameObjectWithTag("Player");
     }
@@ -103,7 +103,7 @@ public class Stair : MonoBehaviour
 		}
 
         Quaternion rot = Quaternion.Euler(0, stairRotation, 0);
-        //spawn the stuff here, recieve makeObj and pass it in stairContainer
+        //spawn the stuff here, receive makeObj and pass it in spawnedStairs
 		GameObject makeObj = Instantiate(stairTemplate[Random.Range(0, stairTemplate.Length)], stairBottom.position, rot);
 
 		// New directions are rolled only after a forward stair. A left or right stair is always
@@ -182,7 +182,7 @@ public class Stair : MonoBehaviour
 
 		lastStairContainer = makeObj.GetComponent<Stair_Container> ();
 
-        stairContainer.Enqueue(makeObj);
+        spawnedStairs.Enqueue(makeObj);
 
 		return stairBottom.position;
 

@@ -6,7 +6,7 @@ public class ballCharacter : MonoBehaviour {
 	float rotation = 0;
 	bool lockXZ = false;
 	GameObject lastSquareLanded;
-	float isFlyingTooLong;
+	float timeInAir;
 	GameManager myGM;
 	bool isDead = false;
 	float timeSinceLastClick = 0;
@@ -94,9 +94,9 @@ public class ballCharacter : MonoBehaviour {
 				makeCharacterTurn();
 			}
 
-			isFlyingTooLong += Time.deltaTime;
+			timeInAir += Time.deltaTime;
 
-			if(isFlyingTooLong > 3 && !isDead)
+			if(timeInAir > 3 && !isDead)
 			{
 				beforeLostDirection = myCurrentDirection;
 				myGM.lostGame();
@@ -117,7 +117,7 @@ public class ballCharacter : MonoBehaviour {
 	{
 		myRB.velocity = Vector3.zero;
 		myRB.angularVelocity = Vector3.zero;
-		isFlyingTooLong = 0;
+		timeInAir = 0;
 		timeSinceLastClick = 0;
 		justDied = true;
 		isDying = false;
@@ -155,7 +155,7 @@ public class ballCharacter : MonoBehaviour {
 	void OnCollisionEnter(Collision collision)
 	{
 		if (GameManager.gameStarted) {
-			isFlyingTooLong = 0;
+			timeInAir = 0;
 			
 			if(collision.gameObject.tag.Equals("obstacle") && isDead == false)
 			{
